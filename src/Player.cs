@@ -75,12 +75,12 @@ public class Player : MonoBehaviour {
     }
 
     public void FixedUpdate () {
-        lastPosition = transform.position;
-
         if (!IsDying) {
             Vector3 theScale = new Vector3(IsFacingLeft() ? 1 : -1, 1, 1);
             transform.localScale = theScale;
         }
+
+        lastPosition = transform.position;
     }
 
     /// <summary>

@@ -17,6 +17,27 @@ public class TwoFingerPeak : MonoBehaviour {
 	}
 
 	public void Update() {
+		if (Input.touchCount != 2)
+			return;
+
+		Touch first = Input.GetTouch(0);
+		Touch second = Input.GetTouch(1);
+		Vector3 midpoint = (first.position + second.position) / 2;
+
+		if (first.phase == TouchPhase.Began || second.phase == TouchPhase.Began) {
+			_controller.IsFollowing = false;
+			_initialMousePosition = midpoint;
+		} else if (first.phase == TouchPhase.Ended || second.phase == TouchPhase.Ended) {
+			StartCoroutine(CameraRefollowWithPauseCo());
+		} else {
+			// The fingers' movement since they came down, capped at deltaOffset pixels; the camera
+			// moves against its change this frame, so it stays within deltaOffset / mouseSensitivity
+			// world units of where it started.
+			Vector3 lastMidpoint = midpoint - (Vector3)((first.deltaPosition + second.deltaPosition) / 2);
+			Vector3 before = Vector3.ClampMagnitude(lastMidpoint - _initialMousePosition, deltaOffset);
+			Vector3 now = Vector3.ClampMagnitude(midpoint - _initialMousePosition, deltaOffset);
+			_camera.transform.position += (before - now) / mouseSensitivity;
+		}
 	}
 
 	IEnumerator CameraRefollowWithPauseCo() {
