@@ -42,6 +42,10 @@ namespace UnityEngine {
         public static T FindObjectOfType<T> () where T : Object {
             return Engine.All<T> ().FirstOrDefault ();
         }
+
+        public static T[] FindObjectsOfType<T> () where T : Object {
+            return Engine.All<T> ().ToArray ();
+        }
     }
 #pragma warning restore CS0660, CS0661
 

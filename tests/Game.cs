@@ -18,13 +18,22 @@ static class Game {
     public static GameManager Fresh () {
         Engine.Reset ();
         PlayerPrefs.DeleteAll ();
-        int buildIndex = 5;
-        foreach (LevelData level in LevelInfo.AllLevels ())
-            Engine.AddScene (level.Name, buildIndex++, () => { });
-        foreach (string screen in new[] { "Fail", "Win", "LevelSelect" })
-            Engine.AddScene (screen, 1, () => { });
+        Scenes.Register ();
         Relaunch ();
         return GameManager.Instance;
+    }
+
+    /// <summary>
+    /// A fresh install that has loaded a level through GameManager and started it, with the swing
+    /// tutorial already seen unless asked for.
+    /// </summary>
+    public static LevelManager Level (string name = "Lvl_01", bool showTutorial = false) {
+        GameManager game = Fresh ();
+        if (!showTutorial)
+            PlayerPrefs.SetInt ("SawBindTutorial", GameManager.YES);
+        game.LoadLevel (name);
+        Run (2);
+        return LevelManager.Instance;
     }
 
     /// <summary>
