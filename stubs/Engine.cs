@@ -12,7 +12,7 @@ namespace UnityEngine {
         internal static readonly List<GameObject> objects = new List<GameObject> ();
         internal static readonly List<Object> doomed = new List<Object> ();
         internal static Touch[] touches = new Touch[0];
-        internal static float time;
+        private static float time;
 
         private static readonly Dictionary<string, (int buildIndex, Action build)> scenes = new Dictionary<string, (int, Action)> ();
         private static readonly List<Routine> routines = new List<Routine> ();
