@@ -124,6 +124,7 @@ public class GameManager {
     public void LoadLevel (string levelName) {
 		if (GetLevelData (levelName) != null ) {
 			_currentLevel = levelName;
+			PlayerPrefs.SetString ("currentLevel", levelName);
 			_currentLevelData = GetLevelData (levelName);
 			LoadSceneWithFade (levelName, BLUE_COLOR, FADE_TIME);
 		}
@@ -171,6 +172,7 @@ public class GameManager {
         PlayerPrefs.SetString (levelData.Name + ".DisplayName", levelData.DisplayName);
         PlayerPrefs.SetString (levelData.Name + ".Par", levelData.Par.Minutes + ":" + levelData.Par.Seconds);
         PlayerPrefs.SetInt (levelData.Name + ".Locked", levelData.Locked);
+        PlayerPrefs.SetInt (levelData.Name + ".Points", levelData.Points);
         PlayerPrefs.SetString (levelData.Name + ".Best", levelData.Best.Minutes + ":" + levelData.Best.Seconds);
         PlayerPrefs.SetString (levelData.Name + ".NextLevel", levelData.NextLevel);
         PlayerPrefs.Save ();
@@ -190,6 +192,7 @@ public class GameManager {
             Par = StringToTimeSpan (PlayerPrefs.GetString (levelName + ".Par")),
             Best = StringToTimeSpan (PlayerPrefs.GetString (levelName + ".Best")),
             Locked = PlayerPrefs.GetInt (levelName + ".Locked"),
+            Points = PlayerPrefs.GetInt (levelName + ".Points"),
             NextLevel = PlayerPrefs.GetString (levelName + ".NextLevel")
         };
 

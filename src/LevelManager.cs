@@ -96,13 +96,14 @@ public class LevelManager : MonoBehaviour {
     public void RemoveSeconds (int seconds) {
         TimeSpan ts = new TimeSpan (0, 0, seconds);
 
-        if (RunningTime.Subtract (ts).Seconds >= 0) {
+        if (RunningTime.Subtract (ts).TotalSeconds >= 0) {
             started = started.Add (ts);
         }
     }
 
     public void RestartLevel () {
         Points = 0;
+        IsTogglePaused = false;
 
         GameManager.Instance.ReloadCurrentLevel ();
         OnApplicationPause (false);
@@ -156,14 +157,14 @@ public class LevelManager : MonoBehaviour {
     /// <summary>
     /// Unity also calls this when the app loses or regains focus. The clock changes only when its
     /// state differs, so repeated calls do not shift started twice. timeScale 0 also freezes
-    /// WaitForSeconds.
+    /// WaitForSeconds. A resume leaves a toggled pause in place.
     /// </summary>
     public void OnApplicationPause (bool shouldPause) {
         if (shouldPause) {
             Time.timeScale = 0;
             if (IsLevelRunning)
                 PauseTheClock ();
-        } else {
+        } else if (!IsTogglePaused) {
             Time.timeScale = 1;
             if (!IsLevelRunning)
                 StartTheClock ();

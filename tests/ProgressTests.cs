@@ -29,8 +29,9 @@ public class ProgressTests {
     public void AFinishSetsKeepsAndBeatsTheBestAndUnlocksTheNextLevel () {
         GameManager game = Game.Fresh ();
 
-        game.FinishedLevel ("Lvl_02", new TimeSpan (0, 1, 5), 0);
+        game.FinishedLevel ("Lvl_02", new TimeSpan (0, 1, 5), 3);
         Assert.Equal ("1:5", PlayerPrefs.GetString ("Lvl_02.Best"));
+        Assert.Equal (3, game.GetLevelData ("Lvl_02").Points);
         Assert.Equal (GameManager.NO, game.GetLevelData ("Lvl_03").Locked);
 
         game.FinishedLevel ("Lvl_02", new TimeSpan (0, 1, 9), 0);
@@ -94,6 +95,8 @@ public class ProgressTests {
         Assert.Equal (TimeSpan.FromSeconds (3), level.RunningTime);
 
         level.TogglePause ();
+        level.OnApplicationPause (true);
+        level.OnApplicationPause (false);
         Assert.Equal (0, Time.timeScale);
         Thread.Sleep (1100);
         Assert.Equal (TimeSpan.FromSeconds (3), level.RunningTime);
