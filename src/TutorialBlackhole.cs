@@ -34,7 +34,7 @@ public class TutorialBlackhole : MonoBehaviour {
 		sprite.enabled = true;
 		// Grows the hand from 0 to full size in tenth steps; each wait is shorter than a frame, so
 		// it takes about one frame per step.
-		for (float steps = 0f; steps <= 1; steps += .1f) {
+		for (float steps = 0f; steps < 1.05f; steps += .1f) {
 			transform.localScale = new Vector3(steps, steps, 1f);
 			yield return new WaitForSeconds(.001f);
 		}

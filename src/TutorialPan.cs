@@ -30,7 +30,7 @@ public class TutorialPan : MonoBehaviour {
 
 	IEnumerator HandAppear() {
 		sprite.enabled = true;
-		for (float steps = 0f; steps <= 1f; steps += .1f) {
+		for (float steps = 0f; steps < 1.05f; steps += .1f) {
 			transform.localScale = new Vector3(steps, steps, 1f);
 			yield return new WaitForSeconds(.001f);
 		}
@@ -53,8 +53,7 @@ public class TutorialPan : MonoBehaviour {
 		tutorialText.text = "Stroke the screen with two fingers to take a cheeky look. Perv.";
 		StartCoroutine(HandAppear());
 		yield return new WaitForSeconds(0.5f);
-		// The hand's position when the loop begins becomes the centre and scale of its moving
-		// path.
+		// The hand's position when the loop begins becomes the centre of its moving path.
 		float cx = transform.position.x;
 		float cy = transform.position.y;
 		float rad = 1f;
@@ -62,8 +61,8 @@ public class TutorialPan : MonoBehaviour {
 		// Runs for exactly 100 frames, so how long the motion lasts depends on the frame rate.
 		for (float steps = 0f; steps < 100f; steps += 1f) {
 			angle += Time.deltaTime;
-			float newX = cx * Mathf.Sin(angle) * rad;
-			float newY = cy * Mathf.Cos(angle) * rad;
+			float newX = cx + Mathf.Sin(angle) * rad;
+			float newY = cy + Mathf.Cos(angle) * rad;
 			Vector3 newPos = new Vector3(newX, newY, transform.position.z);
 			// MoveTowards limits the hand to 3 units per second, so the path is smoothed rather
 			// than followed exactly.

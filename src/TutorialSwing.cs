@@ -32,7 +32,7 @@ public class TutorialSwing : MonoBehaviour {
 
 	IEnumerator HandAppear() {
 		sprite.enabled = true;
-		for (float steps = 0f; steps <= 1f; steps += .1f) {
+		for (float steps = 0f; steps < 1.05f; steps += .1f) {
 			transform.localScale = new Vector3(steps, steps, 1f);
 			yield return new WaitForSeconds(.001f);
 		}
