@@ -27,8 +27,8 @@ public class GameManager {
     private static LevelData _currentLevelData;
     private static LevelData _previewLevelData;
     private List<string> _insults;
-    private Sprite[] _textures;
-    private string[] _textureNames;
+    private Sprite[] _sprites;
+    private string[] _spriteNames;
 
     public static Color BLUE_COLOR = new Color (0.137f, 0.807f, 0.956f);
     public static float FADE_TIME = 4f;
@@ -48,12 +48,12 @@ public class GameManager {
         _currentLevelData = GetLevelData (_currentLevel);
 
         // The names are copied into a parallel array so LoadSprite can find a sprite by name with
-        // Array.IndexOf. The indices match _textures.
-        _textures = Resources.LoadAll<Sprite>("Sprites");
-        _textureNames = new string[_textures.Length];
+        // Array.IndexOf. The indices match _sprites.
+        _sprites = Resources.LoadAll<Sprite>("Sprites");
+        _spriteNames = new string[_sprites.Length];
 
-        for(int i=0; i<_textureNames.Length; i++) {
-            _textureNames[i]=_textures[i].name;
+        for(int i=0; i<_spriteNames.Length; i++) {
+            _spriteNames[i]=_sprites[i].name;
         }
     }
 
@@ -157,8 +157,8 @@ public class GameManager {
     }
 
     public Sprite LoadSprite (string name) {
-        int index = Array.IndexOf(_textureNames, name);
-        Sprite spriteFound = _textures [index];
+        int index = Array.IndexOf(_spriteNames, name);
+        Sprite spriteFound = _sprites [index];
 
         return spriteFound;
     }

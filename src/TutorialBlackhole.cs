@@ -26,7 +26,7 @@ public class TutorialBlackhole : MonoBehaviour {
 			LevelManager.Instance.IsLevelRunning = false;
 			tutorialText.enabled = true;
 			tutorialBackground.enabled = true;
-			StartCoroutine(ShowHowToBind());
+			StartCoroutine(ShowHowToAvoidBlackholes());
 		}
 	}
 
@@ -50,7 +50,7 @@ public class TutorialBlackhole : MonoBehaviour {
 		yield return null;
 	}
 
-	IEnumerator ShowHowToBind() {
+	IEnumerator ShowHowToAvoidBlackholes() {
 		yield return new WaitForSeconds(1f);
 		tutorialText.text = " Look out! \n There be black holes about. Don’t get sucked in.";
 		yield return new WaitForSeconds(2.1f);

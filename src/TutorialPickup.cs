@@ -23,7 +23,7 @@ public class TutorialPickup : MonoBehaviour {
 			LevelManager.Instance.IsLevelRunning = false;
 			tutorialText.enabled = true;
 			tutorialBackground.enabled = true;
-			StartCoroutine(ShowHowToSwing());
+			StartCoroutine(ShowHowToPickup());
 		}
 	}
 
@@ -45,7 +45,7 @@ public class TutorialPickup : MonoBehaviour {
 		yield return null;
 	}
 
-	IEnumerator ShowHowToSwing() {
+	IEnumerator ShowHowToPickup() {
 		yield return new WaitForSeconds(1f);
 		tutorialText.text = "Pick these up to knock a few seconds off your time.";
 		yield return new WaitForSeconds(1f);
