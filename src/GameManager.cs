@@ -102,9 +102,7 @@ public class GameManager {
     }
 
     public void SetPreviewLevel (string levelName) {
-        LevelData level = GetLevelData (levelName);
-
-        _previewLevelData = level;
+        _previewLevelData = GetLevelData (levelName);
     }
 
     public void UnlockLevel (string levelName) {
@@ -136,8 +134,7 @@ public class GameManager {
     public void LoadSceneWithFade (string scene, Color col, float damp) {
         GameObject objFader = new GameObject ();
         objFader.name = "Fader";
-        objFader.AddComponent<Fader> ();
-        Fader theFader = objFader.GetComponent<Fader> ();
+        Fader theFader = objFader.AddComponent<Fader> ();
 
         theFader.fadeDamp = damp;
         theFader.fadeScene = scene;
@@ -158,9 +155,7 @@ public class GameManager {
 
     public Sprite LoadSprite (string name) {
         int index = Array.IndexOf(_spriteNames, name);
-        Sprite spriteFound = _sprites [index];
-
-        return spriteFound;
+        return _sprites [index];
     }
 
     /// <summary>
@@ -186,7 +181,7 @@ public class GameManager {
         if (!PlayerPrefs.HasKey (levelName + ".Name"))
             return null;
 
-        LevelData levelData = new LevelData {
+        return new LevelData {
             Name = PlayerPrefs.GetString (levelName + ".Name"),
             DisplayName = PlayerPrefs.GetString (levelName + ".DisplayName"),
             Par = StringToTimeSpan (PlayerPrefs.GetString (levelName + ".Par")),
@@ -195,8 +190,6 @@ public class GameManager {
             Points = PlayerPrefs.GetInt (levelName + ".Points"),
             NextLevel = PlayerPrefs.GetString (levelName + ".NextLevel")
         };
-
-        return levelData;
     }
 
     /// <summary>
@@ -210,16 +203,13 @@ public class GameManager {
             return new TimeSpan ();
         }
 
-        TimeSpan timeSpan = new TimeSpan (0, Int32.Parse (split [0]), Int32.Parse (split [1]));
-        return timeSpan;
+        return new TimeSpan (0, Int32.Parse (split [0]), Int32.Parse (split [1]));
     }
 
     public string GetRandomInsult () {        
         // The int Range excludes max, so every index in the list can be picked.
         int rand = GetRandomInt (0, this._insults.Count);
-        string rawInsult = this._insults [rand];
-
-        return rawInsult;
+        return this._insults [rand];
     }
     
 	#region Private Methods

@@ -28,7 +28,7 @@ public class LevelManager : MonoBehaviour {
     /// </summary>
     public TimeSpan RunningTime {
         get {
-            TimeSpan runTimePlaySpan = new TimeSpan (0, 0, 0);
+            TimeSpan runTimePlaySpan;
 
             if (IsLevelRunning)
                 runTimePlaySpan = DateTime.UtcNow - started;
@@ -116,11 +116,9 @@ public class LevelManager : MonoBehaviour {
 
     public void StartTheClock () {
         // adjust for paused time
-        DateTime tmp = DateTime.UtcNow;
         // Shifts the start by the length of the pause. For example, after a 10 s pause, started
         // moves 10 s later.
-        TimeSpan diff = tmp.Subtract (this.paused);
-        this.started = this.started.Add(diff);
+        this.started = this.started.Add (DateTime.UtcNow.Subtract (this.paused));
 
         IsLevelRunning = true;
     }

@@ -18,7 +18,6 @@ public class OnTouchDown : MonoBehaviour {
 		
 		Vector2 touchPosition = new Vector2(0.0f, 0.0f); //puts it at lower left
 		RaycastHit hit;
-		hit = new RaycastHit (); // initialize this for the 'may be unassigned error'
 		// A corner ray as a placeholder. It is replaced when a touch begins.
 		Ray myRay = Camera.main.ScreenPointToRay (touchPosition); 
 		

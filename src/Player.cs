@@ -76,8 +76,7 @@ public class Player : MonoBehaviour {
 
     public void FixedUpdate () {
         if (!IsDying) {
-            Vector3 theScale = new Vector3(IsFacingLeft() ? 1 : -1, 1, 1);
-            transform.localScale = theScale;
+            transform.localScale = new Vector3(IsFacingLeft() ? 1 : -1, 1, 1);
         }
 
         lastPosition = transform.position;
@@ -121,8 +120,7 @@ public class Player : MonoBehaviour {
         // The scale drops by 0.1 each step from 1.0 to about −0.1. That is roughly a dozen steps
         // of at least 0.02 s each, then a 1 s wait before PlayerDied.
         while (scale >= -0.1f) {
-            Vector3 theScale = new Vector3(IsFacingLeft() ? scale : -scale, scale, scale);
-            transform.localScale = theScale;
+            transform.localScale = new Vector3(IsFacingLeft() ? scale : -scale, scale, scale);
             // Moves at most 10 units per second toward the black hole.
             transform.position = Vector2.MoveTowards(transform.position, towards, speed * Time.deltaTime);
             

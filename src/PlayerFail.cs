@@ -44,9 +44,7 @@ public class PlayerFail : MonoBehaviour {
 
     protected string GetFailType () {
         int rand = GetRandomInt (0, _deathTypes.Length);
-        string type = _deathTypes [rand];
-
-        return type;
+        return _deathTypes [rand];
     }
 
 	protected int GetRandomInt(int min, int max) {

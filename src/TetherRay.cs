@@ -56,7 +56,7 @@ public class TetherRay : MonoBehaviour {
 			Collider2D[] overlaps = Physics2D.OverlapCircleAll(targetPos, radiusToCheckForBindable);
 			bool targetIsBindable = false;
 			for (int i = 0; i < overlaps.Length; i++) {
-				if (overlaps[i].tag.ToString().Equals("Bindable")) {
+				if (overlaps[i].tag.Equals("Bindable")) {
 					targetIsBindable = true;
 					break;
 				}
