@@ -22,7 +22,7 @@ public class Player : MonoBehaviour {
 
     public void Start () {
         // Starts every level untethered.
-        BreakTether (); // set it all up in the tethered position
+        BreakTether ();
     }
 
     /// <summary>
